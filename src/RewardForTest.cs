@@ -5,9 +5,8 @@ public class RewardForTest : MonoBehaviour
 {
     public string endDateString = "14/05/2017";
     public void ClickTestButton() {
-		// Parsed with the current culture, so a day-first string can throw FormatException under
-		// month-first settings.
-		DateTime endDate = Convert.ToDateTime(endDateString);
+		// The end date is day-first whatever the machine's culture.
+		DateTime endDate = DateTime.ParseExact(endDateString, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 		DateTime timeNow = UnbiasedTime.Instance.Now();
 		// Strictly earlier, so rewards stop at midnight starting the end date.
 		if( timeNow.CompareTo(endDate) < 0) {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -111,15 +112,15 @@ namespace UnityEngine
         public static void Frame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
-            foreach (int pass in new[] { 0, 1 })
-                foreach (GameObject o in GameObject.scene.ToArray())
-                    foreach (Component c in o.components.ToArray())
-                        if (o.activeSelf && c is MonoBehaviour b)
-                        {
-                            if (pass == 0) b.Begin();
-                            else b.Tick();
-                        }
+            foreach (MonoBehaviour b in ActiveBehaviours())
+                b.Begin();
+            foreach (MonoBehaviour b in ActiveBehaviours())
+                b.Tick();
             keysDown.Clear();
+        }
+        private static MonoBehaviour[] ActiveBehaviours()
+        {
+            return GameObject.scene.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
         }
     }
 

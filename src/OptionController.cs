@@ -45,11 +45,12 @@ public class OptionController : MonoBehaviour {
 
         SoundManager.Instance.ClickSound();
 
-        quitDialog.SetActive(true);
-
         // The time scale is stored before pausing so ResumeGame can restore it. It is stored even
-        // when play is not started and nothing is paused.
-        currentTimeScale = Time.timeScale;
+        // when play is not started, but not while this dialog or the in-game panel holds play paused.
+        if (!quitDialog.activeSelf && (ingameOption == null || !ingameOption.activeSelf))
+            currentTimeScale = Time.timeScale;
+
+        quitDialog.SetActive(true);
 
         if(GameManager.gameStart)
             Time.timeScale = 0.0f;
@@ -60,7 +61,9 @@ public class OptionController : MonoBehaviour {
 
         quitDialog.SetActive(false);
 
-        Time.timeScale = currentTimeScale;
+        // An open in-game panel keeps play paused until it is closed.
+        if (ingameOption == null || !ingameOption.activeSelf)
+            Time.timeScale = currentTimeScale;
     }
     public void QuitGame()
     {

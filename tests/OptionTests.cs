@@ -121,10 +121,14 @@ public class OptionTests
     public void EscapeOpensTheQuitDialogAndResumeGameRestores()
     {
         OptionController o = Start(1);
-        Run("set gameStart true", "key Escape");
+        Run("set gameStart true", "key Escape", "key Escape");
         Assert.Equal((true, 0.0f), (o.quitDialog.activeSelf, Time.timeScale));
         Run("click ResumeGame");
         Assert.Equal((false, 1.0f), (o.quitDialog.activeSelf, Time.timeScale));
+        Run("click OptionButtonOpen", "key Escape", "click ResumeGame");
+        Assert.Equal((true, 0.0f), (o.ingameOption.activeSelf, Time.timeScale));
+        Run("click IngameOptionClose");
+        Assert.Equal(1.0f, Time.timeScale);
         Run("set booster true", "key Escape");
         Assert.False(o.quitDialog.activeSelf);
     }
